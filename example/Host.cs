@@ -20,6 +20,11 @@ public static class Host {
   public static void Start() {
     Engine.s_builders["Splash"] = Scenes.Splash;
     Engine.s_builders["Menu"] = Scenes.Menu;
+    Engine.s_builders["Tutorial"] = Scenes.Tutorial;
+    Engine.s_builders["Cruce"] = Scenes.Cruce;
+    Engine.s_builders["CoinGift"] = Scenes.CoinGift;
+    Engine.s_builders["Lottery"] = Scenes.Lottery;
+    Engine.s_builders["Selection"] = Scenes.Selection;
     Time.timeScale = 1;
     SceneManager.LoadScene("Splash");
     Engine.Load();
