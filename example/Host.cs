@@ -26,6 +26,7 @@ public static class Host {
     Engine.s_builders["Lottery"] = Scenes.Lottery;
     Engine.s_builders["Selection"] = Scenes.Selection;
     Time.timeScale = 1;
+    Chartboost.s_ready.Clear();
     SceneManager.LoadScene("Splash");
     Engine.Load();
   }

@@ -94,9 +94,7 @@ public static class Global{
     s_iCoins = PlayerPrefs.GetInt("ActualCoins", 0);
     s_iTotalCoins = PlayerPrefs.GetInt("TotalCoins", 0);
     s_iMaxCars = PlayerPrefs.GetInt("MaxCars", 0);
-    // The default differs from the one in ResetTime: here the day is added rather than multiplied
-    // by 86400, so the first gift time is not on the same scale as later ones.
-    s_iTimeElapsedCoinGift = PlayerPrefs.GetInt("NextTime", (System.DateTime.Now.Second + 60 * System.DateTime.Now.Minute + 3600 * System.DateTime.Now.Hour + 86400 + System.DateTime.Now.Day));
+    s_iTimeElapsedCoinGift = PlayerPrefs.GetInt("NextTime", (System.DateTime.Now.Second + 60 * System.DateTime.Now.Minute + 3600 * System.DateTime.Now.Hour + 86400 * System.DateTime.Now.Day));
     if (PlayerPrefs.GetInt("TutoDone", 0) == 0) {
       s_bTutoDone = false;
     }

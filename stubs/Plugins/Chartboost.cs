@@ -13,7 +13,10 @@ namespace ChartboostSDK {
     /// Whether the ad network has ads to give; the host or a test may turn it off.
     /// </summary>
     public static bool s_bFill = true;
-    static HashSet<string> s_ready = new HashSet<string>();
+    /// <summary>
+    /// The ads ready, by kind and location; none when the app starts.
+    /// </summary>
+    public static HashSet<string> s_ready = new HashSet<string>();
     static string s_sShownKind;
     static CBLocation s_shownLocation;
     static bool s_bVideoPlaying;
