@@ -134,7 +134,8 @@ namespace UnityEngine {
     }
 
     static bool Touchable(GameObject g) {
-      return g != null && g.activeInHierarchy && g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled;
+      Collider c = g?.GetComponent<Collider>();
+      return c != null && c.enabled && g.activeInHierarchy;
     }
 
     static void Send(GameObject g, string sMessage, object arg) {

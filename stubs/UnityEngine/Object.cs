@@ -25,7 +25,8 @@ namespace UnityEngine {
       foreach (Object o in map.Values) {
         for (Type t = o.GetType(); t.Assembly != typeof(Object).Assembly; t = t.BaseType) {
           foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-            Object[] array = f.GetValue(o) as Object[];
+            object value = f.GetValue(o);
+            Object[] array = value as Object[];
             if (array != null) {
               array = (Object[])array.Clone();
               for (int i = 0; i < array.Length; ++i) {
@@ -33,8 +34,8 @@ namespace UnityEngine {
               }
               f.SetValue(o, array);
             }
-            else if (f.GetValue(o) is Object) {
-              f.SetValue(o, Mapped((Object)f.GetValue(o), map));
+            else if (value is Object) {
+              f.SetValue(o, Mapped((Object)value, map));
             }
           }
         }
