@@ -94,7 +94,7 @@ public static class Global{
     s_iCoins = PlayerPrefs.GetInt("ActualCoins", 0);
     s_iTotalCoins = PlayerPrefs.GetInt("TotalCoins", 0);
     s_iMaxCars = PlayerPrefs.GetInt("MaxCars", 0);
-    s_iTimeElapsedCoinGift = PlayerPrefs.GetInt("NextTime", (System.DateTime.Now.Second + 60 * System.DateTime.Now.Minute + 3600 * System.DateTime.Now.Hour + 86400 * System.DateTime.Now.Day));
+    s_iTimeElapsedCoinGift = PlayerPrefs.GetInt("NextTime", ((int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds));
     if (PlayerPrefs.GetInt("TutoDone", 0) == 0) {
       s_bTutoDone = false;
     }
@@ -142,7 +142,7 @@ public static class Global{
     PlayerPrefs.SetInt("ActualCoins", 0);
     PlayerPrefs.SetInt("TotalCoins", 0);
     PlayerPrefs.SetInt("MaxCars", 0);
-    PlayerPrefs.SetInt("NextTime", ( System.DateTime.Now.Second + 60 * System.DateTime.Now.Minute + 3600 * System.DateTime.Now.Hour + 86400 * System.DateTime.Now.Day ) );
+    PlayerPrefs.SetInt("NextTime", ( (int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds ) );
     PlayerPrefs.SetInt("TutoDone", 0);
     PlayerPrefs.SetInt("Music", 1);
     PlayerPrefs.SetInt("FX", 1);
@@ -245,9 +245,9 @@ public static class Global{
 
   // COIN GIFT   ////////////////////////////
   public static void ResetTime () {
-    // Seconds within the current month, plus 300, so the next gift comes five minutes later.
-    // Example: day 2 at 01:00:00 gives 3600 + 172800 + 300 = 176700.
-    s_iTimeElapsedCoinGift = ( System.DateTime.Now.Second + 60 * System.DateTime.Now.Minute + 3600 * System.DateTime.Now.Hour + 86400 * System.DateTime.Now.Day + 300);
+    // Seconds since 1 January 2000, plus 300, so the next gift comes five minutes later.
+    // Example: 2 January 2000 at 01:00:00 gives 86400 + 3600 + 300 = 90300.
+    s_iTimeElapsedCoinGift = ( (int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds + 300);
     PlayerPrefs.SetInt("NextTime", s_iTimeElapsedCoinGift);
   }
 

@@ -9,10 +9,9 @@ public class MenuBehavior : MonoBehaviour {
   int m_iTime;
 
   void Start () {
-    m_iTime = System.DateTime.Now.Second + 60 * System.DateTime.Now.Minute + 3600 * System.DateTime.Now.Hour + 86400 * System.DateTime.Now.Day;
+    m_iTime = (int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds;
 
-    // Uses the same seconds-in-month scale as ResetTime, so the comparison can misfire across
-    // month ends.
+    // Uses the same seconds-since-2000 scale as ResetTime.
     m_coinGift.SetActive(m_iTime >= Global.GetTime());
     m_carPrize.SetActive(Global.CanBuy(100));
 
@@ -28,7 +27,7 @@ public class MenuBehavior : MonoBehaviour {
   void Update () {
     // Only rechecked while hidden; once shown, a panel stays on until something else hides it.
     if (!m_coinGift.activeSelf) {
-      m_iTime = System.DateTime.Now.Second + 60 * System.DateTime.Now.Minute + 3600 * System.DateTime.Now.Hour + 86400 * System.DateTime.Now.Day;
+      m_iTime = (int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds;
       m_coinGift.SetActive(m_iTime >= Global.GetTime());
     }
     if (!m_carPrize.activeSelf) {

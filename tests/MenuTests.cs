@@ -47,6 +47,12 @@ public class MenuTests {
     Game.Run(null);
     Game.Run("wait 2.2");
     Assert.False(Shown("Gift"));
+    // Stored late last month, the gift is due early this month.
+    System.DateTime late = new System.DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, 1).AddMinutes(-1);
+    PlayerPrefs.SetInt("NextTime", (int)(late - new System.DateTime(2000, 1, 1)).TotalSeconds + 300);
+    Game.Run(null);
+    Game.Run("wait 2.2");
+    Assert.True(Shown("Gift"));
   }
 
   [Fact]

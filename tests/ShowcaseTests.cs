@@ -34,8 +34,7 @@ public class ShowcaseTests {
     Assert.False(gift.OpenBox(Vector3.zero));
     Assert.Equal("65", Game.Get<Text>("Coins").text);
     Game.Run("press Back\nwait 0.1");
-    DateTime now = DateTime.Now;
-    Assert.InRange(Global.GetTime() - (now.Second + 60 * now.Minute + 3600 * now.Hour + 86400 * now.Day), 295, 300);
+    Assert.InRange(Global.GetTime() - (DateTime.Now - new DateTime(2000, 1, 1)).TotalSeconds, 295, 300);
     Assert.False(Host.Find("Gift").activeSelf);
   }
 
