@@ -120,6 +120,7 @@ public class CarBehavior : MonoBehaviour {
 		m_transform.localEulerAngles = Vector3.zero;
 
 		m_bHit = false;
+		m_bTrueHit = false;
 		m_bStop = false;
 		m_bTurbo = false;
 		m_bSelected = false;

@@ -34,6 +34,8 @@ public class TutorialBehavior : MonoBehaviour {
     case Steps.SECOND_TEXT:
       Finish();
       break;
+    case Steps.FINISHED:
+      break;
     default:
       Debug.Log("Error at Tutorial Behavior: m_step is not valid");
       break;
@@ -55,6 +57,7 @@ public class TutorialBehavior : MonoBehaviour {
   }
 
   void Finish () {
+    m_step = Steps.FINISHED;
     m_tutoPanel.SetActive(false);
     // The main game script is expected to start disabled in the tutorial scene.
     m_MainGame.enabled = true;				// Activar el script general del juego
@@ -65,6 +68,7 @@ public class TutorialBehavior : MonoBehaviour {
   private enum Steps : int {
     INIT = 0,				// Al comieno del cruce
     FIRST_TEXT,				// Despues de pulsar
-    SECOND_TEXT            // Despues de haber cambiado a un nuevo carril
+    SECOND_TEXT,            // Despues de haber cambiado a un nuevo carril
+    FINISHED                // Tutorial terminado
   }
 }
