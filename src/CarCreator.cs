@@ -14,7 +14,7 @@ public class CarCreator : MonoBehaviour {
 		m_lCarBehavior = new List<CarBehavior>();
 		for(int i=0; i<m_InitialCar; i++){
 			// Pool of m_InitialCar cars, each from a random prefab, created once and reused.
-			m_lCarBehavior.Add((Instantiate(m_carModels[Random.Range(0, m_carModels.Length)])as Transform).GetComponent<CarBehavior>());
+			m_lCarBehavior.Add(Instantiate(m_carModels[Random.Range(0, m_carModels.Length)]).GetComponent<CarBehavior>());
 			m_lCarBehavior[i].transform.parent = transform;
 			m_lCarBehavior[i].Setup(i, m_idRoad);
 		}
@@ -33,7 +33,7 @@ public class CarCreator : MonoBehaviour {
 		}
 		// The pointer advances even when the spawn is skipped, so the next call tries the next
 		// car.
-		m_iCarPointer = (m_iCarPointer + ( 1 ) ) % m_lCarBehavior.Count;
+		m_iCarPointer = (m_iCarPointer + 1) % m_lCarBehavior.Count;
 	}
 
 }

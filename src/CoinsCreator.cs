@@ -20,7 +20,7 @@ public class CoinsCreator : MonoBehaviour {
 
 		m_lCoinBehavior = new List<CoinBehavior>();
 		for(int i=0; i<m_iNumberOfRoads; i++){
-			m_lCoinBehavior.Add((Instantiate(m_coinPrefab)as Transform).GetComponent<CoinBehavior>());
+			m_lCoinBehavior.Add(Instantiate(m_coinPrefab).GetComponent<CoinBehavior>());
 			m_lCoinBehavior[i].transform.parent = transform;
 			m_lCoinBehavior[i].transform.name = "Coin" + i;
 			m_lCoinBehavior[i].transform.position = Vector3.back*1000;

@@ -70,7 +70,7 @@ public class LotterySceneBehavior : MonoBehaviour {
       }
 
       // PLAY WITH THE CARS  ///
-      m_transformCar = Instantiate(m_prefabCar, transform) as Transform;
+      m_transformCar = Instantiate(m_prefabCar, transform);
       m_transformCar.GetComponent<CarBehavior>().SelectNewModel(m_iModel);
       m_transformCar.eulerAngles = m_transformModel[iId].eulerAngles;
       m_transformCar.position = m_transformModel[iId].position;

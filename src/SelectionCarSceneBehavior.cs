@@ -27,10 +27,10 @@ public class SelectionCarSceneBehavior : MonoBehaviour {
     m_vTransformCars = new Transform[Global.CARS_ID.Length];
 
     for (int i = 0; i < m_vTransformCars.Length; ++i) {
-      m_vTransformCars[i] = Instantiate(m_prefabCar, transform)as Transform;
+      m_vTransformCars[i] = Instantiate(m_prefabCar, transform);
       m_vTransformCars[i].GetComponent<CarBehavior>().SelectNewModel(i);
       m_vTransformCars[i].eulerAngles = m_transformModel.eulerAngles;
-      m_vTransformCars[i].position = m_transformModel.position + (float)i * m_transformModel.forward * 10;
+      m_vTransformCars[i].position = m_transformModel.position + i * m_transformModel.forward * 10;
       m_vTransformCars[i].localScale = m_transformModel.localScale;
 
       m_vTransformCars[i].name = Global.CARS_ID[i];
@@ -108,7 +108,7 @@ public class SelectionCarSceneBehavior : MonoBehaviour {
 
   void Move (int iDirection) {
     // Move(0) just refreshes the highlight and buttons without moving.
-    m_transformCamera.position += (float)iDirection * m_transformCamera.right * 10;
+    m_transformCamera.position += iDirection * m_transformCamera.right * 10;
     m_iPosition += iDirection;
 
     SetLogicalPosition();
