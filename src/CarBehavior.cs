@@ -141,8 +141,8 @@ public class CarBehavior : MonoBehaviour {
 			// the selection.
 			if(Vector3.Distance(Input.mousePosition, m_v3InitialMousePosition) > 50){
 				Vector3 v3Direction = Input.mousePosition - m_v3InitialMousePosition;
-				Vector3 v3Distortion = (Camera.main.WorldToScreenPoint(m_transform.position + m_transform.forward) -  Camera.main.WorldToScreenPoint(m_transform.position)).normalized;
-				if(Vector3.Dot(v3Distortion, v3Direction.normalized) > 0.5){
+				Vector3 v3ScreenForward = (Camera.main.WorldToScreenPoint(m_transform.position + m_transform.forward) -  Camera.main.WorldToScreenPoint(m_transform.position)).normalized;
+				if(Vector3.Dot(v3ScreenForward, v3Direction.normalized) > 0.5){
 					Turbo();
 				}
 				else{

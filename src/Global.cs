@@ -54,7 +54,7 @@ public static class Global{
   static Text s_textCoins;
   static int s_iCoins;
   static int s_iTotalCoins;
-  static int s_iTimeElapsedCoinGift;
+  static int s_iTimeNextCoinGift;
 
   public static int s_iGames = 0;
 
@@ -94,7 +94,7 @@ public static class Global{
     s_iCoins = PlayerPrefs.GetInt("ActualCoins", 0);
     s_iTotalCoins = PlayerPrefs.GetInt("TotalCoins", 0);
     s_iMaxCars = PlayerPrefs.GetInt("MaxCars", 0);
-    s_iTimeElapsedCoinGift = PlayerPrefs.GetInt("NextTime", ((int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds));
+    s_iTimeNextCoinGift = PlayerPrefs.GetInt("NextTime", ((int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds));
     if (PlayerPrefs.GetInt("TutoDone", 0) == 0) {
       s_bTutoDone = false;
     }
@@ -247,12 +247,12 @@ public static class Global{
   public static void ResetTime () {
     // Seconds since 1 January 2000, plus 300, so the next gift comes five minutes later.
     // Example: 2 January 2000 at 01:00:00 gives 86400 + 3600 + 300 = 90300.
-    s_iTimeElapsedCoinGift = ( (int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds + 300);
-    PlayerPrefs.SetInt("NextTime", s_iTimeElapsedCoinGift);
+    s_iTimeNextCoinGift = ( (int)(System.DateTime.Now - new System.DateTime(2000, 1, 1)).TotalSeconds + 300);
+    PlayerPrefs.SetInt("NextTime", s_iTimeNextCoinGift);
   }
 
   public static int GetTime () {
-    return s_iTimeElapsedCoinGift;
+    return s_iTimeNextCoinGift;
   }
 
   // AUDIO   //////////////////////////

@@ -41,7 +41,7 @@ public class MainGameSceneBehavior : MonoBehaviour {
   [Range(0f, 0.99f)]
   public float m_probCreateCoin = 0.2f;
   public float m_stepTimeCoin = 1f;
-  float m_fTimeElapsedCoin = 0f;
+  float m_fTimeNextCoin = 0f;
   float m_fTimeTotalGame = 0f;
 
   bool m_bIsPlaying = true;
@@ -77,7 +77,7 @@ public class MainGameSceneBehavior : MonoBehaviour {
 
     m_textCars.text = string.Empty + m_iScore + " cars";
     m_textCoins.text = string.Empty + 0;
-    m_fTimeElapsedCoin = m_stepTimeCoin;
+    m_fTimeNextCoin = m_stepTimeCoin;
 
     NextCar();
   }
@@ -88,8 +88,8 @@ public class MainGameSceneBehavior : MonoBehaviour {
 
       // One coin roll per m_stepTimeCoin seconds. Example: with a step of 1 and a probability of
       // 0.2, about one coin every 5 seconds.
-      if (m_fTimeTotalGame > m_fTimeElapsedCoin) {
-        m_fTimeElapsedCoin += m_stepTimeCoin;
+      if (m_fTimeTotalGame > m_fTimeNextCoin) {
+        m_fTimeNextCoin += m_stepTimeCoin;
 
         if (UnityEngine.Random.Range(0f, 1f) < m_probCreateCoin) {
           m_coinsCreator.CreateCoin();
